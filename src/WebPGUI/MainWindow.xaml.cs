@@ -138,7 +138,7 @@ namespace WebPGUI
                 resizeVals[0] = intVal.ToString();
                 Int32.TryParse(txtResizeH.Text, out intVal);
                 resizeVals[1] = intVal.ToString();
-                clBuilder.AddNewArgument(WebP.Argument.Crop, resizeVals);
+                clBuilder.AddNewArgument(WebP.Argument.Resize, resizeVals);
             }
             if (cbxMultithread.IsChecked == true)
             {

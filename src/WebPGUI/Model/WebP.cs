@@ -12,6 +12,7 @@ namespace WebPGUI
 			ArgToString.Add(Argument.Help, "--help");
 			ArgToString.Add(Argument.LongHelp, "-longhelp");
 			ArgToString.Add(Argument.QualityFactor, "-q ");
+			ArgToString.Add(Argument.AlphaQuality, "-alpha_q ");
 			ArgToString.Add(Argument.Preset, "-preset ");
 			ArgToString.Add(Argument.LosslessCompressionMethod, "-z ");
 			ArgToString.Add(Argument.CompressionMethod, "-m ");
@@ -49,7 +50,7 @@ namespace WebPGUI
 			ArgToString.Add(Argument.Version, "-version ");
 			ArgToString.Add(Argument.NoASM, "-noasm ");
 			ArgToString.Add(Argument.Verbose, "-v ");
-			ArgToString.Add(Argument.JPEGLike, "-jpeg_like");
+			ArgToString.Add(Argument.JPEGLike, "-jpeg_like ");
 			ArgToString.Add(Argument.AutoAdjustFilter, "-af ");
 			ArgToString.Add(Argument.PreprocessingFilter, "-pre ");
 		}

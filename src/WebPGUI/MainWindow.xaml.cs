@@ -369,21 +369,18 @@ namespace WebPGUI
 
         private void cbxResize_Checked(object sender, RoutedEventArgs e)
         {
-            var cbx = (CheckBox)sender;
             txtResizeW.IsEnabled = true;
             txtResizeH.IsEnabled = true;
         }
 
         private void cbxResize_Unchecked(object sender, RoutedEventArgs e)
         {
-            var cbx = (CheckBox)sender;
             txtResizeW.IsEnabled = false;
             txtResizeH.IsEnabled = false;
         }
 
         private void cbxCrop_Checked(object sender, RoutedEventArgs e)
         {
-            var cbx = (CheckBox)sender;
             txtCropX.IsEnabled = true;
             txtCropY.IsEnabled = true;
             txtCropW.IsEnabled = true;
@@ -391,7 +388,6 @@ namespace WebPGUI
         }
         private void cbxCrop_Unchecked(object sender, RoutedEventArgs e)
         {
-            var cbx = (CheckBox)sender;
             txtCropX.IsEnabled = false;
             txtCropY.IsEnabled = false;
             txtCropW.IsEnabled = false;

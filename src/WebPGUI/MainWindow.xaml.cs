@@ -224,10 +224,10 @@ namespace WebPGUI
             }
             if(cbxTargetPSNR.IsChecked==true)
             {
-                float doubleVal = 0;
-                if (Single.TryParse(txtTargetPSNR.Text, out doubleVal))
+                float floatVal = 0;
+                if (Single.TryParse(txtTargetPSNR.Text, out floatVal))
                 {
-                    clBuilder.AddNewArgument(WebP.Argument.TargetPSNR, new string[] { doubleVal.ToString() });
+                    clBuilder.AddNewArgument(WebP.Argument.TargetPSNR, new string[] { floatVal.ToString() });
                 }
             }
             if(cbxSNS.IsChecked==true)

@@ -17,7 +17,7 @@ namespace WebPGUI
     {
         internal string webpbinPath = @"webpbin\";
         internal string cwebpPath = @"cwebp.exe";
-        internal string dwebPath = @"dwebp.exe";
+        internal string dwebpPath = @"dwebp.exe";
 
         internal int consoleIndex = 0;
         #region Console Output to String

@@ -351,7 +351,7 @@ namespace WebPGUI
             return sb.ToString();
         }
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        private static char ToHexDigit(int i) => (char)(i < 10 ? i + '0' : i + 'W');
+        private static char ToHexDigit(int i) => (char)(i < 10 ? i + '0' : i - 10 + 'a');
         public static string ToHexString(byte[] bytes)
         {
             char[] c = new char[bytes.Length * 2 + 2];

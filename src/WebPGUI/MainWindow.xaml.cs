@@ -61,8 +61,7 @@ namespace WebPGUI
             f.FileName = GetFileName(txtInputFilePath.Text, true) + ".webp";
             if(f.ShowDialog()==true)
             {
-                var path = f.FileName;
-                SaveAsWebP(txtInputFilePath.Text, path);
+                SaveAsWebP(txtInputFilePath.Text, f.FileName);
             }
         }
         private string GetFullDirectory(string path)
@@ -634,8 +633,7 @@ namespace WebPGUI
 
         private void mHelp_miAbout_Click(object sender, RoutedEventArgs e)
         {
-            var window = new AboutWindow();
-            window.ShowDialog();
+            new AboutWindow().ShowDialog();
         }
     }
 }
